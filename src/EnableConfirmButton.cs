@@ -339,9 +339,8 @@ public class EnableConfirmButton : MonoBehaviour {
 			clickAudio.volume = SoundRefs.masterVolume + SoundRefs.soundVolume;
 		}
 
-		// Holding Confirm repeats insertion on every frame it is held, as does ConfirmName when
-		// clicked.
-		if ( Input.GetButton ("Confirm"))
+		// One Confirm press inserts the score once, as does ConfirmName when clicked.
+		if ( Input.GetButtonDown ("Confirm"))
 		{	
 			anim.SetBool("Interact", false);
 			anim.SetTrigger("Confirm");

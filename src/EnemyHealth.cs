@@ -145,16 +145,16 @@ public class EnemyHealth : MonoBehaviour {
 		{
 			// The crit flag is consumed here, so only one hit shows as a crit.
 			PlayerShooting.crit = false;
-			Instantiate (critParent, dmgSpawnPosition, Quaternion.identity);
 			string dmg = amount.ToString();
 			critText.GetComponent<TextMesh>().text = dmg;
+			Instantiate (critParent, dmgSpawnPosition, Quaternion.identity);
 		}
 
 		else
 		{
-			Instantiate (dmgParent, dmgSpawnPosition, Quaternion.identity);
 			string dmg = amount.ToString();
 			dmgTxt.GetComponent<TextMesh>().text = dmg;
+			Instantiate (dmgParent, dmgSpawnPosition, Quaternion.identity);
 		}
 
 		hitParticles.transform.position = hitPoint;
