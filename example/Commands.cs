@@ -128,7 +128,7 @@ public static class Commands
         foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy))
         {
             var text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text;
-            if (!string.IsNullOrEmpty(text))
+            if (text != null)
                 Console.WriteLine("  " + go.name + ": " + text);
         }
     }
