@@ -107,7 +107,7 @@ public class PlayerTests
         Assert.True(health.isDead && PlayerHealth.dead);
         Assert.Equal((2, 40, 2), (PlayerHealth.lifes, ScoreHolder.savedScore, ScoreHolder.savedLifes));
         Assert.False(Game.Get<AudioSource>("BackgroundMusic").isPlaying);
-        Assert.False(health.healthFill.activeSelf);
+        Assert.Null(GameObject.Find("HealthFill"));
     }
 
     [Fact]

@@ -18,9 +18,9 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+        internal float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-        public float this[int index] => index == 0 ? x : index == 1 ? y : z;
+        internal float this[int index] => index == 0 ? x : index == 1 ? y : z;
 
         public void Set(float newX, float newY, float newZ)
         {
