@@ -129,13 +129,14 @@ namespace UnityEngine
         {
             hitInfo = default;
             var direction = ray.direction.normalized;
-            foreach (var go in Engine.objects.Where(o => o.activeInHierarchy && (layerMask & 1 << o.layer) != 0).ToList())
+            foreach (var go in Engine.objects.Where(o => o.activeInHierarchy && (layerMask & 1 << o.layer) != 0))
                 foreach (var collider in go.components.OfType<Collider>())
                 {
+                    Vector3 center = collider.Center, size = collider.HalfSize;
                     float near = 0f, far = hitInfo.collider is null ? maxDistance : (hitInfo.point - ray.origin).magnitude;
                     for (int i = 0; i < 3 && near <= far; i++)
                     {
-                        float offset = ray.origin[i] - collider.Center[i], half = collider.HalfSize[i], d = direction[i];
+                        float offset = ray.origin[i] - center[i], half = size[i], d = direction[i];
                         if (Math.Abs(d) < 1e-6f)
                         {
                             if (Math.Abs(offset) > half)
