@@ -54,16 +54,14 @@ static class Game
     /// <summary>The damage and crit numbers that newly appear over the given time, one a hit, with their text.</summary>
     public static List<(string name, string text)> Hits(float seconds)
     {
-        var seen = Engine.Objects.ToList();
+        var seen = new HashSet<GameObject>(Engine.Objects);
         var hits = new List<(string, string)>();
         for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
         {
             Run("wait 0.02");
-            foreach (var number in Engine.Objects.Where(o => o.name.EndsWith("Number(Clone)") && !seen.Contains(o)).ToList())
-            {
-                seen.Add(number);
-                hits.Add((number.name, number.GetComponentInChildren<TextMesh>().text));
-            }
+            foreach (var number in Engine.Objects.Where(o => o.name.EndsWith("Number(Clone)")))
+                if (seen.Add(number))
+                    hits.Add((number.name, number.GetComponentInChildren<TextMesh>().text));
         }
         return hits;
     }
