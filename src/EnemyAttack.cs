@@ -55,7 +55,7 @@ public class EnemyAttack : MonoBehaviour {
 		
 		// The timer keeps running while out of range, so an enemy that enters after the interval
 		// strikes at once.
-		if(timer >= timeBetweenAttacks && playerInRange && enemyHealth.currentHealth > 0 && playerHealth.isDead == false)
+		if(timer >= timeBetweenAttacks && playerInRange && enemyHealth.currentHealth > 0 && enemyHealth.isDead == false && playerHealth.isDead == false)
 		{
 			Attack ();
 		}

@@ -66,6 +66,10 @@ public class MainMenuButton : MonoBehaviour {
 
     IEnumerator MainNow()
     {
+        // The carried-over score holder is removed so the next game starts afresh.
+        GameObject gameOb = GameObject.Find("ScoreHolder(Clone)");
+        DestroyObject(gameOb);
+
         // Wait a moment so the click sound can play
         yield return new WaitForSeconds(0.105f);		
 

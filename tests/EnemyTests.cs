@@ -83,6 +83,13 @@ public class EnemyTests
         Game.Run("wait 1");
         Assert.Equal(100, Game.Player.GetComponent<PlayerHealth>().currentHealth);
         Assert.False(enemy.GetComponent<NavMeshAgent>().enabled);
+
+        // A base ball kills it with its health left as it was.
+        var crushed = Game.Spawn(Manager.enemy, 5f, 5f);
+        Game.Touch(Game.Spawn(Game.Balls.baseball, 5f, 5f), crushed);
+        Game.Touch(crushed, Game.Player);
+        Game.Run("wait 1");
+        Assert.Equal(100, Game.Player.GetComponent<PlayerHealth>().currentHealth);
     }
 
     [Fact]

@@ -130,6 +130,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void MainMenuFromThePauseMenuDropsTheCarriedScoreAndLives()
+    {
+        Game.Play();
+        ScoreManager.score = 70;
+        Game.Player.GetComponent<PlayerHealth>().Death();
+        Game.Run("wait 5.2", "key Escape", "wait 0.02", "send MainMenuButton MainMenu", "wait 0.2", "send PlayButton PlayGame", "wait 0.1");
+        Assert.Equal(("x  3", "Score: 0"), (Game.Get<Text>("LivesText").text, Game.Get<Text>("ScoreText").text));
+    }
+
+    [Fact]
     public void ResumingRestoresSlowMotion()
     {
         Game.Play();

@@ -51,7 +51,7 @@ public class MenuTests
         Game.Start("wait 0.02", "set MasterSlider 0.5", "set SoundSlider 0.2", "set MusicSlider 0.1", "wait 0.02");
         AssertVolumes(0.6f, 0.7f);
         Game.Run("send PlayButton PlayGame", "wait 3.2");
-                Game.Touch(Game.Player, Game.Spawn(Game.Pickups.green, 2f, 2f));
+        Game.Touch(Game.Player, Game.Spawn(Game.Pickups.green, 2f, 2f));
         Game.Run("wait 0.02");
         Assert.Single(Game.Named("CollectSound(Clone)"));
         AssertVolumes(0.6f, 0.7f);
