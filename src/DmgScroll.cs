@@ -18,8 +18,10 @@ public class DmgScroll : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Dividing by timeScale keeps the animation at normal pace when game time is slowed.
-		anim.speed = 1f / Time.timeScale;
+		// Dividing by timeScale keeps the animation at normal pace when game time is slowed; while
+		// paused (timeScale 0) the speed is kept.
+		if (Time.timeScale > 0f)
+			anim.speed = 1f / Time.timeScale;
 	
 		scroll.y += 0.05f;
 		this.gameObject.transform.position = scroll;

@@ -127,6 +127,8 @@ public class EnableConfirmButton : MonoBehaviour {
 	//checks if new high score, replaces it and shifts everything down
 	void CalHighScore()
 	{
+		// The colon separates the saved fields, so it is kept out of the name.
+		nameBox.text = nameBox.text.Replace(":", string.Empty);
 
 		// Shifting runs from the bottom up so each entry is copied before being overwritten; place
 		// 10 drops off.

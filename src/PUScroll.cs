@@ -19,8 +19,9 @@ public class PUScroll : MonoBehaviour
 	
 	void Update ()
     {
-        // Dividing by timeScale cancels slow motion; at timeScale 0 the result is infinite.
-        anim.speed = (1f / Time.timeScale);
+        // Dividing by timeScale cancels slow motion; while paused (timeScale 0) the speed is kept.
+        if (Time.timeScale > 0f)
+            anim.speed = (1f / Time.timeScale);
         // Rises 0.01 per frame, so speed depends on frame rate, not time.
         scroll.y = (scroll.y + 0.01f);
         gameObject.transform.position = scroll;

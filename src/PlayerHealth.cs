@@ -43,6 +43,7 @@ public class PlayerHealth: MonoBehaviour
     bool damageFlash;                           // True when the player gets damaged.
 	bool damage;
     bool regen;
+    IEnumerator regenRoutine;
 
 
     void Awake ()
@@ -101,7 +102,7 @@ public class PlayerHealth: MonoBehaviour
 		dead = false;
 		damage = false;
 
-        StartCoroutine(Regen());
+        StartCoroutine(regenRoutine = Regen());
 	}
 	
     void Update ()
@@ -275,8 +276,8 @@ public class PlayerHealth: MonoBehaviour
         regen = false;
 
 
-        // Healing stops because regen and isDead are set above.
-        StopCoroutine(Regen());
+        // Stops the running Regen loop, so a heal already waiting does not land.
+        StopCoroutine(regenRoutine);
 
         // Turn off any remaining shooting effects.
         playerShooting.DisableEffects ();

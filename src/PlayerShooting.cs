@@ -75,6 +75,7 @@ public class PlayerShooting : MonoBehaviour
     void Start()
     {
         timeBetweenBullets = 0.15f; // Reset the fire rate.
+        critInt = 9; // Reset the crit chance.
     }
 
 
@@ -99,7 +100,7 @@ public class PlayerShooting : MonoBehaviour
         }
 
         // In slow motion the reload animation runs at 0.85 of real time.
-        if (PowerUps.slowMo == true && reloading == true && PowerUps.slowMo == true)
+        if (PowerUps.slowMo == true && reloading == true && PowerUps.slowMo == true && PauseMenu.paused == false)
         {
             reloadAnim.speed = (0.85f / Time.timeScale);
         }
@@ -141,7 +142,7 @@ public class PlayerShooting : MonoBehaviour
         }
 
         // Manual reload only works when the magazine is not full.
-        if (Input.GetButton("Reload") && reloading == false && ammo != 30)
+        if (Input.GetButton("Reload") && reloading == false && ammo != 30 && PauseMenu.paused == false)
         {
             reloading = true;
             // Dividing by timeScale makes the animation run at real-time speed.

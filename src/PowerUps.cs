@@ -99,14 +99,15 @@ public class PowerUps : MonoBehaviour
 
                 ak47Anim.SetTrigger("Level" + ak47Int);
 
-                // Clearing spawned lets the spawner queue the next pickup; instant effects do it
-                // here, timed ones when they end.
-                SpawnPowerUps.spawned = false;
                 colors = new Color(1f, 0.5f, 0f, 1f);
                 SetPuText("GUN UPGRADED");
                 ShowPopup();
                 gun.Play();
             }
+
+            // Clearing spawned lets the spawner queue the next pickup; instant effects do it
+            // here, timed ones when they end.
+            SpawnPowerUps.spawned = false;
         }
 
         if (other.tag == "GreenPowerUp")
@@ -173,6 +174,7 @@ public class PowerUps : MonoBehaviour
             ShowPopup();
             StartCoroutine(StopPU());
             immo.Play();
+            ghost.SetActive(true);
             invis.Play();
         }
 
@@ -250,7 +252,7 @@ public class PowerUps : MonoBehaviour
             playerAnim.speed = 1f;
             slow.Stop();
 
-            if (heartAnim.speed > 2f)
+            if (heartAnim.speed >= 2f)
             {
                 heartAnim.speed--;
             }

@@ -27,10 +27,10 @@ public class Timer : MonoBehaviour
                 seconds += Time.deltaTime / Time.timeScale;
             }
 
-            // Rolls over once seconds pass 59.
+            // Rolls over once seconds pass 59, which CeilToInt shows as 60; the excess is kept.
             if (seconds > 59)
             {
-                seconds = 0f;
+                seconds -= 60f;
                 minutes++;
             }
 
@@ -43,11 +43,11 @@ public class Timer : MonoBehaviour
         // Pads values below 10 with a zero, e.g. 7 becomes "07".
         if (secondsInt < 10)
         {
-            secondsString = "0" + secondsString;
+            secondsString = "0" + secondsInt;
         }
         if (minutesInt < 10)
         {
-            minutesString = "0" + minutesString;
+            minutesString = "0" + minutesInt;
         }
 
         timer.text = minutesString + " : " + secondsString;

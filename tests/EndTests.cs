@@ -95,7 +95,7 @@ public class EndTests
         PlayerPrefs.SetString("HighScore", Table(100, 90, 80, 70, 60, 50, 40, 30, 20, 10));
         ScoreHolder.savedScore = 55;
         Application.LoadLevel("HighScores");
-        Game.Run("wait 0.02", "set NameText Zed", "send NameEntry ConfirmName");
+        Game.Run("wait 0.02", "set NameText Z:ed", "send NameEntry ConfirmName");
         Assert.Equal("1:P1:100:2:P2:90:3:P3:80:4:P4:70:5:P5:60:6:Zed:55:7:P6:50:8:P7:40:9:P8:30:10:P9:20", PlayerPrefs.GetString("HighScore"));
         Assert.Equal(("Zed", "55", "P9"), (Text("Row6Name"), Text("Row6Score"), Text("Row10Name")));
     }

@@ -67,6 +67,18 @@ public class LevelTests
         Assert.True(pickup == null);
         Assert.True(Game.Named("CollectSound(Clone)").Single().GetComponent<AudioSource>().isPlaying);
         Assert.NotEmpty(Popup());
+
+        // A sixth orange, past the gun's last level, still lets the next power-up come; a new life
+        // starts the gun afresh.
+        Game.Play();
+        for (int i = 0; i < 5; i++)
+            Game.Touch(Game.Player, Game.Spawn(Game.Pickups.orange, 0f, 0f));
+        Game.Run("wait 15");
+        Game.Touch(Game.Player, Game.Spawn(Game.Pickups.orange, 0f, 0f));
+        Assert.False(SpawnPowerUps.spawned);
+        Game.Player.GetComponent<PlayerHealth>().Death();
+        Game.Run("wait 5.2");
+        Assert.Equal((0.15f, 9), (PlayerShooting.timeBetweenBullets, PlayerShooting.critInt));
     }
 
     [Fact]
@@ -144,8 +156,15 @@ public class LevelTests
     {
         Game.Play();
         Game.Touch(Game.Player, Game.Spawn(Game.Pickups.blue, 0f, 0f));
-        Game.Run("key Escape", "wait 0.1", "key Escape", "wait 0.02");
+        var number = Game.Spawn(Game.Get<EnemyManager>("EnemyManager").enemy.GetComponent<EnemyHealth>().dmgParent, 0f, 5f);
+        Game.Run("hold Fire", "wait 0.2", "release Fire", "hold Reload", "wait 0.02", "release Reload");
+        // What keeps real-time pace in slow motion keeps a finite pace while paused.
+        var paced = new[] { Game.Get<Animator>("PowerUpPopup(Clone)"), number.GetComponent<Animator>(), Game.Get<Animator>("AmmoDisplay") };
+        Game.Run("key Escape", "wait 0.1");
+        Assert.All(paced, a => Assert.True(float.IsFinite(a.speed)));
+        Game.Run("key Escape", "wait 0.02");
         Assert.Equal(0.5f, Time.timeScale);
+        Assert.Equal(new[] { 2f, 2f, 1.7f }, paced.Select(a => a.speed));
     }
 
     [Fact]
@@ -157,9 +176,9 @@ public class LevelTests
         Game.Run("key Escape", "wait 3", "key Escape", "wait 0.02");
         Assert.Equal("00 : 02", clock.text);
         Game.Run("wait 58");
-        Assert.Equal("01 : 01", clock.text);
+        Assert.Equal("01 : 00", clock.text);
         Game.Player.GetComponent<PlayerHealth>().Death();
         Game.Run("wait 2");
-        Assert.Equal("01 : 01", clock.text);
+        Assert.Equal("01 : 00", clock.text);
     }
 }
