@@ -15,7 +15,7 @@ public class EnemyMovement : MonoBehaviour {
 	void Awake ()
 	{
 		player = GameObject.FindGameObjectWithTag("Player").transform;
-		playerHealth = player.GetComponent (typeof(PlayerHealth)) as PlayerHealth;
+		playerHealth = player.GetComponent <PlayerHealth> ();
 		enemyHealth = GetComponent<EnemyHealth>();
 		nav = GetComponent <NavMeshAgent> ();
 		anim = GetComponent <Animator> ();
