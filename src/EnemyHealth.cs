@@ -145,15 +145,13 @@ public class EnemyHealth : MonoBehaviour {
 		{
 			// The crit flag is consumed here, so only one hit shows as a crit.
 			PlayerShooting.crit = false;
-			string dmg = amount.ToString();
-			critText.GetComponent<TextMesh>().text = dmg;
+			critText.GetComponent<TextMesh>().text = amount.ToString();
 			Instantiate (critParent, dmgSpawnPosition, Quaternion.identity);
 		}
 
 		else
 		{
-			string dmg = amount.ToString();
-			dmgTxt.GetComponent<TextMesh>().text = dmg;
+			dmgTxt.GetComponent<TextMesh>().text = amount.ToString();
 			Instantiate (dmgParent, dmgSpawnPosition, Quaternion.identity);
 		}
 

@@ -38,8 +38,7 @@ public class EnemyManager : MonoBehaviour
             // longer above 1 s.
             if (spawnTime > 1)
             {
-                float temp = (spawnTime * 0.0025f);
-                spawnTime -= temp;
+                spawnTime -= spawnTime * 0.0025f;
             }
 
             // ... spawn an enemy.

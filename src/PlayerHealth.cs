@@ -150,9 +150,6 @@ public class PlayerHealth: MonoBehaviour
     /// </summary>
     public void TakeDamage (int amount)
     {
-		float temp = amount;
-		temp = temp / 20;
-	
         // Set the damaged flag so the screen will flash.
         damageFlash = true;
 		damage = true;
@@ -168,7 +165,7 @@ public class PlayerHealth: MonoBehaviour
 
         // Play the hurt sound effect.
         playerAudio.Play();
-		heart.speed += (temp);
+		heart.speed += amount / 20f;
 
         // If the player has lost all it's health and the death flag hasn't been set yet...
         if (currentHealth <= 0 && !isDead)
