@@ -100,7 +100,7 @@ public class PlayerShooting : MonoBehaviour
         }
 
         // In slow motion the reload animation runs at 0.85 of real time.
-        if (PowerUps.slowMo == true && reloading == true && PowerUps.slowMo == true && PauseMenu.paused == false)
+        if (PowerUps.slowMo == true && reloading == true && PauseMenu.paused == false)
         {
             reloadAnim.speed = (0.85f / Time.timeScale);
         }
