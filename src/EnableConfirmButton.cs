@@ -38,7 +38,6 @@ public class EnableConfirmButton : MonoBehaviour {
 		// places.
 		receivedString = PlayerPrefs.GetString ("HighScore");
 		//spot 0 not used
-		data = new string[29];
 		//take saved string from playerprefs 
 		data = receivedString.Split (':');
 

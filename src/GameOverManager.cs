@@ -26,9 +26,7 @@ public class GameOverManager : MonoBehaviour
 
         // Retrieve the old high score
         receivedString = PlayerPrefs.GetString("HighScore");
-        // Split replaces this array, so its size plays no part.
-        data = new string[29];
-        data = receivedString.Split(":"[0]);
+        data = receivedString.Split(':');
 
         // Save that heighscore to compare on new high score check
         tempScoreMax = int.Parse(data[2]);

@@ -19,10 +19,8 @@ public class HighScoresButton : MonoBehaviour
         clickAudio = GetComponent<AudioSource>();
 
 		receivedString = PlayerPrefs.GetString ("HighScore");
-		data = new string[29];
-		// The saved string is colon-separated; only the first character of ":" is used as the
-		// separator char. Split replaces the 29-slot array, so its size plays no part.
-		data = receivedString.Split(":"[0]);
+		// The saved string is colon-separated.
+		data = receivedString.Split(':');
 		
 		// Each entry takes three fields; the first of each three is skipped and the next two fill
 		// a pair of texts, so data needs at least 30 fields or this throws.
